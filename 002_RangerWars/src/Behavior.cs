@@ -1032,7 +1032,7 @@ namespace RangerWars {
                 spawns.Add(new Fireball(playerActor.Position, playerActor.Flags["Facing"] ? new Vector2(1.0f, 0) : new Vector2(-1.0f, 0),playerActor));
             }
             
-            public class Fireball : ICollidable, IMovingActor {
+            public class Fireball : ICollidable, IMovingActor, PlatformDataLibrary.IDrawable {
                 private Vector2 position;
 
                 private Vector2 size;

@@ -4,6 +4,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using PlatformDataLibrary;
 using PlatformDataLibrary.Interfaces;
+using IDrawable = PlatformDataLibrary.IDrawable;
 namespace RangerWars
 {
     /// <summary>

@@ -130,6 +130,8 @@ namespace RangerWars
                     displayStats(pa, spriteBatch);
                 }
             }
+            if (winnar == null)
+                GameWasDrawn.Draw(spriteBatch);
         }
 
         private void displayStats(PlayerActor pa, SpriteBatch sb)

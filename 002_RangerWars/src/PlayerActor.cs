@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using PlatformDataLibrary;
 using PlatformDataLibrary.Interfaces;
-using RangerWars.Behavior;
+using static RangerWars.Behavior;
 
 namespace RangerWars
 {
@@ -13,7 +13,7 @@ namespace RangerWars
     /// A player character whose movement, collision, respawn and death rules come from its behavior
     /// list and its flags.
     /// </summary>
-    public class PlayerActor : IDrawableWithLinger, IMovingActor
+    public class PlayerActor : IDrawableWithLinger, IMovingActor, ICollidable
     {
         public Referee referee;
         public int Stock;

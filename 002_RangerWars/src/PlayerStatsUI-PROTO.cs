@@ -1,6 +1,7 @@
 using PlatformDataLibrary;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using IDrawable = PlatformDataLibrary.IDrawable;
 
 namespace RangerWars
 {

@@ -5,6 +5,7 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using PlatformDataLibrary;
 using PlatformDataLibrary.Interfaces;
+using IDrawable = PlatformDataLibrary.IDrawable;
 
 namespace RangerWars
 {
@@ -12,7 +13,7 @@ namespace RangerWars
     /// This is a collectible pickup. It carries behaviors to hand over to whoever collects it, and
     /// raises PowerupReceived when it is collected.
     /// </summary>
-    class Powerup :IActor
+    class Powerup :IActor, ICollidable, IDrawable
     {
         public delegate void PowerupReceivedDelegate(Object sender);
         public event PowerupReceivedDelegate PowerupReceived;

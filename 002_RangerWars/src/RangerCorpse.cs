@@ -3,6 +3,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using PlatformDataLibrary;
 using PlatformDataLibrary.Interfaces;
+using IDrawable = PlatformDataLibrary.IDrawable;
 
 namespace RangerWars
 {

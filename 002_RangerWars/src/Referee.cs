@@ -3,6 +3,7 @@ using Microsoft.Xna.Framework.Graphics;
 using PlatformDataLibrary;
 using PlatformDataLibrary.Interfaces;
 using Microsoft.Xna.Framework.Content;
+using IDrawable = PlatformDataLibrary.IDrawable;
 
 namespace RangerWars
 {

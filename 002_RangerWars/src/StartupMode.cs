@@ -1,7 +1,6 @@
 using PlatformDataLibrary;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Content;
 
 namespace RangerWars

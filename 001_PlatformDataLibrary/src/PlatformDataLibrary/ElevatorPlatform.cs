@@ -20,7 +20,7 @@ namespace PlatformDataLibrary
         public string PathToTexture { get; set; }
     }
 
-    public class ElevatorPlatform : Platform, IMovingActor
+    public class ElevatorPlatform : Platform, IMovingActor, IDrawable
     {
         
         public Vector2 MaximumPosition { get; set; }

@@ -31,7 +31,7 @@ namespace PlatformDataLibrary
 
         #endregion
 
-        public static Rectangle ToRectangle(Vector2 position, Vector2 size)
+        public static Rectangle ToRectangle(this Vector2 position, Vector2 size)
         {
             return new Rectangle((int)position.X, (int)position.Y, (int)size.X, (int)size.Y);
         }
@@ -119,7 +119,7 @@ namespace PlatformDataLibrary
         /// Scales a per-second velocity to this frame. Only the Milliseconds component of the
         /// elapsed time is used, so frames of one second or longer are undercounted.
         /// </summary>
-        public static Vector2 ToTickVelocity(Vector2 vector2, GameTime gameTime)
+        public static Vector2 ToTickVelocity(this Vector2 vector2, GameTime gameTime)
         {
             return new Vector2(vector2.X*(gameTime.ElapsedGameTime.Milliseconds/(float) 1000), vector2.Y*(gameTime.ElapsedGameTime.Milliseconds/(float) 1000));
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using PlatformDataLibrary;
 using PlatformDataLibrary.Interfaces;
+using IDrawable = PlatformDataLibrary.IDrawable;
 
 namespace RangerWars
 {
