@@ -74,7 +74,7 @@ namespace RangerWars
 
         public override void Draw(SpriteBatch spriteBatch)
         {
-            spriteBatch.Draw(logo, Utils.FullScreen, new Color(255, 255, 255, transparency * 255));
+            spriteBatch.Draw(logo, Utils.FullScreen, Color.White * transparency);
         }
     }
 }
