@@ -277,7 +277,7 @@ namespace RangerWars.Tests
         {
             var world = StartMatch(true);
             var (one, two) = (Players(world)[0], Players(world)[1]);
-            Place(two, 10, FloorY);
+            Place(two, 100, 438);
             Place(one, 180, 400);
             game.Until(() => one.PreviousVelocity.Y == 0 && Math.Abs(one.Position.Y - FloorY) < 1, 120, "landing on the floor");
 
