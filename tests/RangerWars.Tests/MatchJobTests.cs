@@ -208,11 +208,16 @@ namespace RangerWars.Tests
                     Assert.Contains(powerup, game.Get(() => world.WorldDrawables.ToList()));
                     return powerup;
                 }
+                // The other player waits on the floor, and the collector then waits where nobody
+                // respawning can fall on it.
                 int Collect(Powerup powerup, int nextKind)
                 {
+                    game.Until(() => !two.Flags["Respawn"] && two.Active, 300, "the other player in play");
+                    Place(two, 600, FloorY);
                     game.Do(() => one.Position = powerup.CollisionRectangle.Position);
                     game.Until(() => !world.Actors.Contains(powerup), 10, "the powerup collected");
                     dice.Kind = nextKind;
+                    Place(one, 10, FloorY);
                     return Now();
                 }
                 bool Has<T>(PlayerActor p) { return game.Get(() => p.BehaviorController.Any(b => b is T)); }
