@@ -59,10 +59,11 @@ namespace RangerWars.Tests
 
             game.Do(() => game.Mode.NewMode = new LogoMode());
             game.Until(() => game.Mode is LogoMode, 10, "the logo again");
+            logo = game.Get(() => game.Mode);
             game.Frames(10);
             game.Press(0, Buttons.Start);
             Assert.IsType<SplashMode>(game.Get(() => game.Mode));
-            Assert.InRange(game.Get(() => (int)Field(logo, "elapsedTime")), 6500, 6600);
+            Assert.InRange(game.Get(() => (int)Field(logo, "elapsedTime")), 1, 500);
         }
 
         [Fact]
