@@ -56,12 +56,20 @@ namespace RangerWars.Tests
         }
 
         /// <summary>
+        /// Waits until the player has respawned and can be touched again.
+        /// </summary>
+        void WaitInPlay(PlayerActor player)
+        {
+            game.Until(() => !player.Flags["Respawn"] && player.Active, 300, player.Name + " in play");
+        }
+
+        /// <summary>
         /// The victim stands on the floor at the left edge and the stomper drops on it from above,
         /// or, already in the air, comes down on it.
         /// </summary>
         void Stomp(PlayerActor stomper, PlayerActor victim, bool dropStomper = true)
         {
-            game.Until(() => !victim.Flags["Respawn"] && victim.Active, 300, "the victim in play");
+            WaitInPlay(victim);
             int score = game.Get(() => stomper.Score);
             Place(victim, 10, FloorY);
             if (dropStomper)
@@ -212,7 +220,7 @@ namespace RangerWars.Tests
                 // respawning can fall on it.
                 int Collect(Powerup powerup, int nextKind)
                 {
-                    game.Until(() => !two.Flags["Respawn"] && two.Active, 300, "the other player in play");
+                    WaitInPlay(two);
                     Place(two, 600, FloorY);
                     game.Do(() => one.Position = powerup.CollisionRectangle.Position);
                     game.Until(() => !world.Actors.Contains(powerup), 10, "the powerup collected");
@@ -244,7 +252,7 @@ namespace RangerWars.Tests
                 Assert.True(game.Get(() => one.size.X) > 1.9f * Utils.RangerSize.X);
                 int score = game.Get(() => one.Score);
                 int lives = game.Get(() => two.Stock);
-                game.Until(() => !two.Flags["Respawn"] && two.Active, 300, "the other player in play");
+                WaitInPlay(two);
                 game.Do(() =>
                 {
                     one.Position = new Vector2(300, FloorY + 33 - one.size.Y);
@@ -262,7 +270,7 @@ namespace RangerWars.Tests
                 picked = Collect(fire, 0);
                 Assert.True(Has<Behavior.FireballBlasts>(one));
                 score = game.Get(() => one.Score);
-                game.Until(() => !two.Flags["Respawn"] && two.Active, 300, "the other player back in play");
+                WaitInPlay(two);
                 game.Do(() => { game.Cues.Clear(); one.Position = new Vector2(500, FloorY); one.Flags["Facing"] = false; two.Position = new Vector2(300, FloorY); });
                 game.Until(() => world.WorldDrawables.OfType<Behavior.FireballBlasts.Fireball>().Any(), 40, "a fireball drawn");
                 game.Until(() => one.Score > score, 120, "a fireball burning the other player");
