@@ -93,6 +93,45 @@ namespace RangerWars.Tests
             Assert.True(run.Active);
         }
 
+        /// <summary>
+        /// Acts by putting a speed powerup into the controller that is behaving.
+        /// </summary>
+        class GivesSpeed : IBehavior
+        {
+            public readonly Behavior.GetFastBehavior Fast = new Behavior.GetFastBehavior();
+            public BehaviorController To;
+            public bool Active { get; set; }
+            public void Act(IActor actor, GameTime gt)
+            {
+                if (!To.Contains(Fast))
+                    To.Add(Fast);
+            }
+        }
+
+        [Fact]
+        public void AReplacementAddedWhileBehavingOrWithNothingToCoverDoesNotBreakTheController()
+        {
+            BehaviorController.Handlers = new List<IHandler> { new BasicHandler() };
+            var controller = new BehaviorController();
+            var giver = new GivesSpeed { To = controller };
+            var run = new Behavior.LeftRightMoveBehavior(250, 625);
+            controller.Add(giver);
+            controller.Add(run);
+            controller.Behave(Actor, Tick);
+            controller.Behave(Actor, Tick);
+            Assert.Equal(1, controller.IndexOf(giver.Fast));
+            Assert.Same(run, giver.Fast.Replaced);
+            Assert.False(run.Active);
+
+            var alone = new BehaviorController();
+            var fast = new Behavior.GetFastBehavior();
+            alone.Add(fast);
+            Assert.Null(fast.Replaced);
+            fast.Timeout = 0;
+            alone.CleanUp();
+            Assert.Empty(alone);
+        }
+
         [Fact]
         public void AStatusOfATypeAlreadyThereExtendsItInsteadOfJoining()
         {

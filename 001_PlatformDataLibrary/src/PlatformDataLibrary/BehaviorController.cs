@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using PlatformDataLibrary.Interfaces;
 using Microsoft.Xna.Framework;
 using RangerWars;
@@ -53,7 +54,7 @@ namespace PlatformDataLibrary
         /// </summary>
         public void Behave(IActor actor, GameTime gameTime)
         {
-            foreach (IBehavior behavior in this)
+            foreach (IBehavior behavior in this.ToArray())
                 if (behavior.Active)
                 {
                     foreach (var handler in Handlers)
@@ -65,8 +66,8 @@ namespace PlatformDataLibrary
                     }
                 }
 
-            // Additions are queued during the tick because changing the list inside the foreach
-            // above would throw.
+            // Additions are queued during the tick, so they act from the next one. The foreach above
+            // runs over a copy, so a replacement put straight into the list does not break it.
             foreach (var newBehavior in BehaviorsToAddToRanger)
             {
                 base.Add(newBehavior);
@@ -98,7 +99,7 @@ namespace PlatformDataLibrary
                 Remove(behavior);
                 var replaceBehavior = behavior as IReplacementBehavior;
                 // Reactivates the behavior that this one had covered.
-                if (replaceBehavior != null)
+                if (replaceBehavior != null && replaceBehavior.Replaced != null)
                     replaceBehavior.Replaced.Active = true;
             }
             
@@ -139,7 +140,7 @@ namespace PlatformDataLibrary
 
         private IStatusBehavior CheckforPreexisting(IStatusBehavior powerup)
         {
-            foreach (var foundbehavior in this)
+            foreach (var foundbehavior in this.Concat(BehaviorsToAddToRanger))
             {
                 if (foundbehavior.GetType().Equals(powerup.GetType()))
                     return (foundbehavior as IStatusBehavior);

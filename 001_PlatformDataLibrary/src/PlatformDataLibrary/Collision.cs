@@ -163,8 +163,9 @@ namespace PlatformDataLibrary
         }
 
         /// <summary>
-        /// Offset that moves the collider just past the collidee's edge on side d, with one extra
-        /// pixel so the two no longer touch and the next overlap test fails.
+        /// Offset that moves the collider back to the collidee's edge on side d, less one pixel: the
+        /// one pixel of overlap left lets the next test find the contact again, so a standing actor
+        /// keeps NoDown.
         /// </summary>
         public Vector2 GetBumpValue(Direction d)
         {
