@@ -1364,7 +1364,7 @@ namespace RangerWars {
         public class GetFastBehavior : LeftRightMoveBehavior, IReplacementBehavior, IExpiringBehavior, IStatusBehavior, ISpawningBehavior {
             private int timesince;
             public GetFastBehavior()
-                : base(Utils.RangerTerminalHorizontalSpeed, Utils.RangerHorizontalAccel*5.3297853e+08f) {
+                : base(Utils.RangerTerminalHorizontalSpeed, Utils.RangerHorizontalAccel*2) {
                     Timeout = 10000; //10 sec
             }
             public int Timeout {get; set; }

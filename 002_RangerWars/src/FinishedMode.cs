@@ -112,6 +112,7 @@ namespace RangerWars
                 if (GamePad.GetState(pa.PlayerIndex).Buttons.Start == ButtonState.Pressed
                     && pa.Flags["CanEnd"])
                 {
+                    bgMusic.Stop(AudioStopOptions.Immediate);
                     NewMode = new SplashMode();
                 }
             }

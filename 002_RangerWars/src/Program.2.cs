@@ -1,5 +1,6 @@
 namespace RangerWars
 {
+#if !(WINDOWS || XBOX)
     static class Program
     {
         /// <summary>
@@ -14,4 +15,5 @@ namespace RangerWars
             }
         }
     }
+#endif
 }

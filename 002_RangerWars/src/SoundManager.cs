@@ -32,6 +32,7 @@ namespace RangerWars
         {
             // This replaces the active sound bank. Later PlaySound and GetSound calls resolve cue
             // names only in the new bank.
+            soundbank.Dispose();
             soundbank = new SoundBank(engine, "Content\\" + soundBank + ".xsb");
         }
         public static void PlaySound(string soundName)

@@ -69,7 +69,7 @@ namespace RangerWars
             // The number grows from 0 to 90% of its size in each 900 ms step; for example, 450 ms
             // gives 45%.
             Vector2 size = new Vector2(rectangles[currentCount].Width, rectangles[currentCount].Height) * ((float)(currentTime % 900) / 1000);
-            spriteBatch.Draw(countDown, Utils.ToRectangle(position, size), rectangles[currentCount], Color.White, 0.0f, size / 2, SpriteEffects.None, 1.0f);
+            spriteBatch.Draw(countDown, Utils.ToRectangle(position, size), rectangles[currentCount], Color.White, 0.0f, new Vector2(rectangles[currentCount].Width, rectangles[currentCount].Height) / 2, SpriteEffects.None, 1.0f);
         }
     }
 }

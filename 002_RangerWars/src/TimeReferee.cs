@@ -28,8 +28,7 @@ namespace RangerWars
         }
         private void CheckForGameState(GameTime gameTime, GameWorld World)
         {
-            // Only the milliseconds part of each frame's elapsed time is added.
-            elapsedTime += gameTime.ElapsedGameTime.Milliseconds;
+            elapsedTime += gameTime.ElapsedGameTime.TotalMilliseconds;
             PlayerActor winnerSoFar = null;
             int highestScore = 0;
             // With the >= comparison, a later player who ties the top score replaces the earlier

@@ -241,6 +241,12 @@ namespace RangerWars.Tests
                 int picked = Collect(fast, 1);
                 Assert.True(Has<Behavior.GetFastBehavior>(one));
                 Assert.False(Plain<Behavior.LeftRightMoveBehavior>(one).Active);
+                // Speed still builds up: the first tick of a full tilt is far below the top speed.
+                float firstStep = 0;
+                game.Do(() => game.Pads[0].SetLeftStick(Vector2.UnitX));
+                game.Until(() => (firstStep = one.PreviousVelocity.X) > 0, 10, "a first step");
+                game.Do(() => game.Pads[0].SetLeftStick(Vector2.Zero));
+                Assert.InRange(firstStep, 1, Utils.RangerTerminalHorizontalSpeed / 4);
                 game.Until(() => world.WorldDrawables.OfType<Behavior.GetFastBehavior.FastParticle>().Any(), 30, "a speed trail");
                 var big = Spawned(picked, 1);
                 WearsOff<Behavior.GetFastBehavior>(picked, 10000);
