@@ -68,8 +68,10 @@ namespace RangerWars
             Vector2 position = Utils.ScreenSize / 2;
             // The number grows from 0 to 90% of its size in each 900 ms step; for example, 450 ms
             // gives 45%.
-            Vector2 size = new Vector2(rectangles[currentCount].Width, rectangles[currentCount].Height) * ((float)(currentTime % 900) / 1000);
-            spriteBatch.Draw(countDown, Utils.ToRectangle(position, size), rectangles[currentCount], Color.White, 0.0f, new Vector2(rectangles[currentCount].Width, rectangles[currentCount].Height) / 2, SpriteEffects.None, 1.0f);
+            Vector2 sourceSize = new Vector2(rectangles[currentCount].Width, rectangles[currentCount].Height);
+            Vector2 size = sourceSize * ((float)(currentTime % 900) / 1000);
+            // The origin is in source pixels, so the number stays centred on position as it grows.
+            spriteBatch.Draw(countDown, Utils.ToRectangle(position, size), rectangles[currentCount], Color.White, 0.0f, sourceSize / 2, SpriteEffects.None, 1.0f);
         }
     }
 }
