@@ -1,6 +1,6 @@
 // Writes the XACT files that SoundManager loads (shared/XACT.md has the layout MonoGame reads):
 // RangerNoise.xgs, Wave.xwb with one short silent wave, an empty Music.xwb and one sound bank per
-// screen. Every cue plays the silent wave. Run: dotnet run tools/XactBanks.cs -- 002_RangerWars/Content/Sound
+// screen. Every cue plays the silent wave. Run: dotnet run tools/XactBanks.cs -- RangerWars/Content/Sound
 #nullable disable
 using System;
 using System.Collections.Generic;
