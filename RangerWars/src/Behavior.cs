@@ -138,16 +138,16 @@ namespace RangerWars {
             
             public void Interact(Collision collision, GameTime gameTime) {
                 Platform p = collision.Collidee as Platform;
-                IMovingActor bugTrueCollider = collision.Collider as IMovingActor;
+                IMovingActor movingCollider = collision.Collider as IMovingActor;
                 bool DownOverlaps = false;
                 
 
-                if( (p != null) && (bugTrueCollider != null) ) {
+                if( (p != null) && (movingCollider != null) ) {
                     Collision.Direction dir = collision.GetDirection();
 
                     // Roof zones bypass the directional handling entirely. HandleRoofZone returns
                     // true only for a RoofZonePlatform that the collider overlaps below its top.
-                    if(!HandleRoofZone(p, bugTrueCollider, collision)) {
+                    if(!HandleRoofZone(p, movingCollider, collision)) {
                         switch(dir) {
                             case Collision.Direction.Up:
                                 // A jump-through platform blocks only from above, so side and
@@ -164,7 +164,7 @@ namespace RangerWars {
                                 // Utils.JumpThroughThreshold as the lower bound. A deeper overlap
                                 // means the actor came up from below through a jump-through
                                 // platform.
-                                if(collision.Collider.CollisionRectangle.Bottom - collision.Collidee.CollisionRectangle.Top < (WithinThreshold(bugTrueCollider.CurrentVelocity.ToTickVelocity(gameTime).Y))) {
+                                if(collision.Collider.CollisionRectangle.Bottom - collision.Collidee.CollisionRectangle.Top < (WithinThreshold(movingCollider.CurrentVelocity.ToTickVelocity(gameTime).Y))) {
                                     DownOverlaps = true;
 
                                     if(p is ConveyorPlatform) {
@@ -172,12 +172,12 @@ namespace RangerWars {
                                         // The conveyor's Direction is added every tick of contact.
                                         // LeftRightMoveBehavior's cap then bounds the resulting
                                         // speed.
-                                        bugTrueCollider.CurrentVelocity += conveyor.Direction;
+                                        movingCollider.CurrentVelocity += conveyor.Direction;
                                     }
 
                                     // OnElevator is reset before the type test, so it stays true
                                     // only while the actor is on an elevator.
-                                    bugTrueCollider.Flags["OnElevator"] = false;
+                                    movingCollider.Flags["OnElevator"] = false;
                                     if(p is ElevatorPlatform) {
                                         ElevatorPlatform elevator = p as ElevatorPlatform;
                                         // Taking the elevator's vertical speed keeps the rider
@@ -185,9 +185,9 @@ namespace RangerWars {
                                         // and gravity does not get cancelled against the moving
                                         // surface. JumpBehavior accepts OnElevator as ground for
                                         // this reason.
-                                        bugTrueCollider.CurrentVelocity = new Vector2(bugTrueCollider.CurrentVelocity.X, elevator.CurrentVelocity.Y);
+                                        movingCollider.CurrentVelocity = new Vector2(movingCollider.CurrentVelocity.X, elevator.CurrentVelocity.Y);
                                         Down = false;
-                                        bugTrueCollider.Flags["OnElevator"] = true;
+                                        movingCollider.Flags["OnElevator"] = true;
                                     }
                                 }
                                 break;
@@ -210,18 +210,18 @@ namespace RangerWars {
                         // Roof zones give no bump, so the actor can stand in one without being
                         // pushed out.
                         if(!(p is RoofZonePlatform))
-                            bugTrueCollider.BumpVector = Utils.BumpAdjust(collision.GetBumpValue(dir), bugTrueCollider.BumpVector);
+                            movingCollider.BumpVector = Utils.BumpAdjust(collision.GetBumpValue(dir), movingCollider.BumpVector);
                         // NoDown is written only for solid platforms and real jump-through
                         // landings. Otherwise passing up through a jump-through platform would
                         // count as standing on it.
-                        bugTrueCollider.Flags["NoDown"] = Down;
+                        movingCollider.Flags["NoDown"] = Down;
                     }
 
                     
                     
-                    bugTrueCollider.Flags["NoLeft"] = Left;
-                    bugTrueCollider.Flags["NoRight"] = Right;
-                    bugTrueCollider.Flags["NoUp"] = Up;
+                    movingCollider.Flags["NoLeft"] = Left;
+                    movingCollider.Flags["NoRight"] = Right;
+                    movingCollider.Flags["NoUp"] = Up;
 
                 }
             }
@@ -930,20 +930,18 @@ namespace RangerWars {
                     timer -= gt.ElapsedGameTime.Milliseconds;
                     if(timer <= 0) {
                         Powerup p = MakePowerup();
-                        bool wouldCollide = true;
+                        bool spotIsFree = true;
                         foreach(ICollidable c in worldCollidables) {
                             Collision n = new Collision(p, c);
                             if(n.IsCollided()) {
-                                // wouldCollide ends up true only when the powerup overlaps
-                                // nothing. Its name reads the other way. When a spot overlaps
-                                // something, the timer stays expired, so a new spot is tried on
-                                // every tick.
-                                wouldCollide = false;
+                                // When a spot overlaps something, the timer stays expired, so a
+                                // new spot is tried on every tick.
+                                spotIsFree = false;
                                 break;
                             }
                             
                         }
-                        if(wouldCollide) {
+                        if(spotIsFree) {
                             spawns.Add(p);
                             activepowerups++;
                             timer = 5000;

@@ -89,9 +89,8 @@ namespace RangerWars
             {
                 return;
             }
-            // A joins the pressing pad. The method is named StartWasHit, but A is the button that
-            // triggers it.
-            SignInControllers[(int)e.PI].StartWasHit();
+            // A joins the pressing pad.
+            SignInControllers[(int)e.PI].AWasHit();
             
         }
 

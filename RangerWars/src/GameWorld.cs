@@ -32,7 +32,7 @@ namespace RangerWars
         /// Goes false after the first startMusic call, so the background cue is fetched and played
         /// only once.
         /// </summary>
-        private bool startUpModeIsDumb = true;
+        private bool musicNotStarted = true;
         public bool gameStartCue = false;
         private string bgName;
 
@@ -202,9 +202,9 @@ namespace RangerWars
         /// </summary>
         internal void startMusic()
         {
-            if (startUpModeIsDumb)
+            if (musicNotStarted)
             {
-                startUpModeIsDumb = false;
+                musicNotStarted = false;
                 backgroundMusic = SoundManager.GetSound(bgName);
                 backgroundMusic.Play();
             }

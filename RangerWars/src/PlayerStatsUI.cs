@@ -57,11 +57,11 @@ namespace RangerWars
 
         private void Initialize(PlayerActor Actor)
         {
-            var bob = (int)Actor.PlayerIndex;
+            var playerIndex = (int)Actor.PlayerIndex;
             this.Life = Actor.lifeicon;
             // Each player gets a quarter of the screen width by index; for example, player Two
             // (index 1) starts at ScreenSize.X/4 plus the padding.
-            position = new Vector2((Utils.ScreenSize.X / 4)*bob + Padding.X, Padding.Y);
+            position = new Vector2((Utils.ScreenSize.X / 4)*playerIndex + Padding.X, Padding.Y);
             size = new Vector2(Utils.ScreenSize.X / 4 - Padding.X, Utils.ScreenSize.Y / 21);
             // A life icon is a sixth of the panel width, with a gap of a sixth of the icon, so six
             // icons and gaps fit in the panel.

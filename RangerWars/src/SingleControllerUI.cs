@@ -38,7 +38,7 @@ namespace RangerWars
         }
 
         #region Controller Hit Events
-        internal void StartWasHit()
+        internal void AWasHit()
         {
             SoundManager.PlaySound("MenuChoose");
             SignedIn = true;
