@@ -359,8 +359,6 @@ namespace RangerWars {
                 // the total.
                 currentDistance += Utils.ToTickVelocity(player.PreviousVelocity, gt).Y;
 
-                float warnDistance = currentDistance + Utils.FireWarningDistance;
-                
                 if(currentDistance > Utils.FireKillDistance){
                     currentDistance = 0;
                     player.Die();
@@ -601,9 +599,7 @@ namespace RangerWars {
                         jumping = false;
                         actor.Flags["Jumping"] = false;
                     }
-                    GamePadState PadState2 = GamePad.GetState(Index);
-                    GamePadButtons gamePadButtons2 = PadState2.Buttons;
-                    if(gamePadButtons2.A.Equals(ButtonState.Released)) {
+                    if(GamePad.GetState(Index).Buttons.A.Equals(ButtonState.Released)) {
                         // Releasing early scales the upward velocity by sqrt(elapsed/max).
                         // Releasing at a quarter of maxTime keeps half the speed, which shortens
                         // the jump.

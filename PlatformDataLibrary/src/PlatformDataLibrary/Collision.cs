@@ -117,8 +117,7 @@ namespace PlatformDataLibrary
             var right = Math.Abs(ColliderRect.Right - CollideeRect.Left);
             var up = Math.Abs(ColliderRect.Top - CollideeRect.Bottom);
             var down = Math.Abs(ColliderRect.Bottom - CollideeRect.Top);
-            float[] comparableFloats;
-            comparableFloats = new float[] {left, right, up, down};
+            float[] comparableFloats = new float[] {left, right, up, down};
             return leastOf(comparableFloats);
         }
 
