@@ -12,7 +12,7 @@ using static RangerWars.Tests.RunningGame;
 
 namespace RangerWars.Tests
 {
-    public partial class JobTests
+    public partial class GameTests
     {
         const float FloorY = 518;
 

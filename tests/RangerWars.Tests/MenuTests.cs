@@ -13,16 +13,16 @@ using static RangerWars.Tests.RunningGame;
 namespace RangerWars.Tests
 {
     /// <summary>
-    /// The jobs, each driven through the one running Game1 with the virtual pads.
+    /// The game's features, each driven through the one running Game1 with the virtual pads.
     /// </summary>
     [Collection("Game")]
     [TestCaseOrderer("RangerWars.Tests.ExitLast", "RangerWars.Tests")]
-    public partial class JobTests
+    public partial class GameTests
     {
         static readonly Vector2 Up = new Vector2(0, 1), Down = new Vector2(0, -1), Left = new Vector2(-1, 0), Right = new Vector2(1, 0);
         readonly RunningGame game;
 
-        public JobTests(RunningGame game)
+        public GameTests(RunningGame game)
         {
             this.game = game;
         }
@@ -233,7 +233,7 @@ namespace RangerWars.Tests
     {
         public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : ITestCase
         {
-            return testCases.OrderBy(t => t.TestMethod.Method.Name == nameof(JobTests.ExitGameEndsTheProgram));
+            return testCases.OrderBy(t => t.TestMethod.Method.Name == nameof(GameTests.ExitGameEndsTheProgram));
         }
     }
 }
