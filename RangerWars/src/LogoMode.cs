@@ -15,7 +15,7 @@ namespace RangerWars
     {
         Texture2D logo;
         int elapsedTime = 0;
-        float transparency;
+        float opacity;
         bool playedSound;
         MenuController MenuController;
         Cue currentSound;
@@ -63,10 +63,10 @@ namespace RangerWars
             {
                 // Opacity rises by 1 per fadeRate ms; it reaches 1 at 1000 ms and the fade-in
                 // window runs until 2000 ms.
-                transparency = elapsedTime / fadeRate;
+                opacity = elapsedTime / fadeRate;
             }
             else if (elapsedTime > fadeOut)
-                transparency = 1 - (elapsedTime - fadeOut) / fadeRate;
+                opacity = 1 - (elapsedTime - fadeOut) / fadeRate;
             // NewMode is set again every frame after 6500 ms until the mode is swapped.
             if (elapsedTime > nextModeStart)
                 this.NewMode = new SplashMode();
@@ -74,7 +74,7 @@ namespace RangerWars
 
         public override void Draw(SpriteBatch spriteBatch)
         {
-            spriteBatch.Draw(logo, Utils.FullScreen, Color.White * transparency);
+            spriteBatch.Draw(logo, Utils.FullScreen, Color.White * opacity);
         }
     }
 }

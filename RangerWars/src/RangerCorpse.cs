@@ -15,18 +15,18 @@ namespace RangerWars
         Texture2D texture;
         public int TimeActive = 0;
         Vector2 Position;
-        bool Flipped;
+        bool Facing;
 
         public RangerCorpse(Texture2D texture)
         {
             this.texture = texture;
         }
 
-        public void ActivateRangerCorpse(Vector2 position, bool Flipped)
+        public void ActivateRangerCorpse(Vector2 position, bool Facing)
         {
             this.TimeActive = Utils.CorpseTimeout;
             this.Position = position;
-            this.Flipped = Flipped;
+            this.Facing = Facing;
         }
 
         #region IWorldObject Members
@@ -55,7 +55,7 @@ namespace RangerWars
             if (Visible)
             {
                 // Drawn at the texture's own size (scale 1), not at the player's current size.
-                sb.Draw(texture, Position, null, Color.White, 0f, Vector2.Zero, 1f, Flipped ? SpriteEffects.None : SpriteEffects.FlipHorizontally, 0.0f);
+                sb.Draw(texture, Position, null, Color.White, 0f, Vector2.Zero, 1f, Facing ? SpriteEffects.None : SpriteEffects.FlipHorizontally, 0.0f);
             }
         }
 

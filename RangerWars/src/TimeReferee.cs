@@ -62,13 +62,13 @@ namespace RangerWars
 
             // This is the remaining time in whole seconds, truncated. For example, 125400 ms
             // becomes 125 s, which shows as "2:05".
-            int elapsedTimeInSeconds = (int)((totalRunningGameTime - elapsedTime) / 1000);
+            int remainingSeconds = (int)((totalRunningGameTime - elapsedTime) / 1000);
                 // Seconds values of 0 to 9 get a leading zero so that the field always shows two
                 // digits.
-                if (elapsedTimeInSeconds % 60 > 9)
-                    sb.DrawString(font, (elapsedTimeInSeconds / 60) + ":" + elapsedTimeInSeconds % 60, position, Color.Black);
+                if (remainingSeconds % 60 > 9)
+                    sb.DrawString(font, (remainingSeconds / 60) + ":" + remainingSeconds % 60, position, Color.Black);
                 else
-                    sb.DrawString(font, (elapsedTimeInSeconds / 60) + ":0" + elapsedTimeInSeconds % 60, position, Color.Black);
+                    sb.DrawString(font, (remainingSeconds / 60) + ":0" + remainingSeconds % 60, position, Color.Black);
         }
 
         internal override void Load(ContentManager content)

@@ -46,14 +46,14 @@ namespace RangerWars.Tests
             game.Do(() => { game.Cues.Clear(); game.Mode.NewMode = new LogoMode(); });
             game.Until(() => game.Mode is LogoMode, 10, "the logo");
             var logo = game.Get(() => game.Mode);
-            float Transparency() { return game.Get(() => (float)Field(logo, "transparency")); }
+            float Opacity() { return game.Get(() => (float)Field(logo, "opacity")); }
             game.Until(() => (int)Field(logo, "elapsedTime") >= 500, 100, "half a second");
-            Assert.InRange(Transparency(), 0.4f, 0.6f);
+            Assert.InRange(Opacity(), 0.4f, 0.6f);
             Assert.Contains("beepboop", game.Cues);
             game.Until(() => (int)Field(logo, "elapsedTime") >= 3000, 200, "three seconds");
-            Assert.True(Transparency() >= 1f);
+            Assert.True(Opacity() >= 1f);
             game.Until(() => (int)Field(logo, "elapsedTime") >= 5800, 200, "fading out");
-            Assert.InRange(Transparency(), 0f, 0.3f);
+            Assert.InRange(Opacity(), 0f, 0.3f);
             game.Until(() => game.Mode is SplashMode, 100, "the title after the logo");
             Assert.InRange(game.Get(() => (int)Field(logo, "elapsedTime")), 6500, 6600);
 
