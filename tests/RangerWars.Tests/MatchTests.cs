@@ -206,8 +206,13 @@ namespace RangerWars.Tests
                 PlayerActor one = players[0], two = players[1];
 
                 int Now() { return game.Get(() => game.Frame); }
+                // While a powerup spawns, the other player waits at the right edge, where it
+                // cannot ride into the powerup and nobody falls from a respawn or off the conveyor
+                // onto it. The collector then waits at the left edge, just as safe.
                 Powerup Spawned(int since, int kind)
                 {
+                    WaitInPlay(two);
+                    Place(two, 760, FloorY);
                     game.Until(() => world.Actors.OfType<Powerup>().Any(), 60 * 7, "a powerup");
                     Assert.InRange((Now() - since) * 16, 4500, 5800);
                     var powerup = game.Get(() => world.Actors.OfType<Powerup>().Single());
@@ -216,12 +221,8 @@ namespace RangerWars.Tests
                     Assert.Contains(powerup, game.Get(() => world.WorldDrawables.ToList()));
                     return powerup;
                 }
-                // The other player waits on the floor, and the collector then waits where nobody
-                // respawning can fall on it.
                 int Collect(Powerup powerup, int nextKind)
                 {
-                    WaitInPlay(two);
-                    Place(two, 600, FloorY);
                     game.Do(() => one.Position = powerup.CollisionRectangle.Position);
                     game.Until(() => !world.Actors.Contains(powerup), 10, "the powerup collected");
                     dice.Kind = nextKind;
