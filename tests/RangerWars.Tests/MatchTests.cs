@@ -375,6 +375,13 @@ namespace RangerWars.Tests
                 Assert.All(stage.Platforms, p => Assert.Contains(p, world.WorldCollidables));
                 Assert.All(stage.Platforms.OfType<ElevatorPlatform>(), e => Assert.NotNull(e.Texture));
                 Assert.NotEmpty(stage.Platforms);
+                var foreground = game.Get(() =>
+                {
+                    var pixels = new Color[world.foreground.Width * world.foreground.Height];
+                    world.foreground.GetData(pixels);
+                    return pixels;
+                });
+                Assert.All(foreground, pixel => Assert.Equal(0, pixel.A));
             }
         }
 
